@@ -247,6 +247,7 @@ public class scr_Cup : MonoBehaviour {
                 scr_Player.rand = (30 * Mathf.Pow(1.125f, scr_Game.stageNow) / 2) - (scr_Player.tr.localScale.x * 2);
                 scr_Player.bl_sizeUp = true;
                 scr_Sounds.aud.PlayOneShot(scr_Sounds.ac_sizeUp);
+                scr_Game.obj_sizeTextS.SetActive(true);
             }
             else
             {

@@ -355,6 +355,7 @@ public class scr_Perm : MonoBehaviour
             scr_Shop.skins = dat.skins;
 
             pushnotstart = dat.pushnotstart;
+            accept = dat.accept;
             file.Close();
         }
     }
@@ -389,6 +390,7 @@ public class scr_Perm : MonoBehaviour
 
     public static void CalculateEnemies()
     {
+        type.Clear();
         if(i_level > i_levelabstand)
         {
             i_enemies = i_level / 5;
