@@ -12,7 +12,7 @@ public class JobTests
     [Fact]
     public void LaunchBuildsTheLevel()
     {
-        foreach (var (level, stages, water) in new[] { (0, 2, 150f / 240), (4, 4, 150f / 240), (5, 4, 230f / 360) })
+        foreach (var (level, stages, water) in new[] { (0, 2, 150f / 240), (4, 4, 150f / 240), (5, 4, 230f / 360), (30, 5, 150f / 240) })
         {
             Launch(level);
             Assert.Equal(stages, scr_Perm.i_stages);
@@ -23,6 +23,7 @@ public class JobTests
             Assert.Equal(level == 4 ? "新沙滩" : (level + 2).ToString(), Text("LevelLastText"));
             Assert.Equal(stages, Get<RectTransform>("LevelBar").childCount - 2);
             Assert.True(Shown("Title") && Shown("Gems") && Shown("Sound") == false);
+            Assert.Equal(level >= 30 ? 3 * stages : level >= 5 ? stages : 0, Count("Enemy1") + Count("Enemy2") + Count("Enemy3"));
         }
     }
 
@@ -43,10 +44,11 @@ public class JobTests
     public void AStageCountsTheBallsAndOpensTheBridge()
     {
         Launch();
-        Run("tap Start", "frames 10", "enter Player Stop#0");
+        Run("tap Start", "frames 10", "enter Cup#0 Ball#5", "enter Player Stop#0");
         scr_Cup cup = scr_Game.scr_cup[0];
-        Assert.True(cup.bl_check && !scr_Player.bl_move && !scr_Player.box.enabled);
-        Run("enter Cup#0 Ball#0", "enter Cup#0 Ball#1", "enter Cup#0 Ball#2", "exit Cup#0 Ball#2");
+        Assert.True(cup.bl_check && !scr_Player.bl_move && !scr_Player.box.enabled && cup.i_ballCount == 0);
+        Assert.Contains("Haptic MediumImpact", Log("enter Cup#0 Ball#0"));
+        Run("enter Cup#0 Ball#1", "enter Cup#0 Ball#2", "exit Cup#0 Ball#2");
         Assert.Equal("2/3", cup.txt_ballCount.text);
         Assert.Equal(2, scr_Game.i_score);
         Run("enter Cup#0 Ball#2", "frames 100");
@@ -65,7 +67,11 @@ public class JobTests
     {
         Launch(4);
         for (int s = 0; s < 3; s++) Stage(s, 6 + 2 * s);
+        Assert.True(Shown("BonusText"));
         scr_Cup cup = scr_Game.scr_cup[3];
+        var game = Get<scr_Game>("GameManager");
+        Assert.Same(game.mat_bonusLineMarkierung, cup.tr_L.GetChild(0).GetComponent<MeshRenderer>().material);
+        Assert.Same(game.ms_crystal, Get<MeshFilter>("Ball#" + FirstBall(3)).mesh);
         Assert.True(cup.bl_bonusLine);
         Assert.Equal("完成", cup.txt_ballCount.text);
         int gems = scr_Perm.i_gems;
@@ -122,6 +128,7 @@ public class JobTests
         Assert.Equal(1, scr_Perm.i_level);
         Run("tap Next", "frames 30");
         Assert.Equal("2", Text("LevelFirstText"));
+        Assert.Equal(14, scr_Game.i_score);
         Assert.Equal(won, scr_Perm.i_gems);
     }
 
@@ -133,6 +140,7 @@ public class JobTests
         Assert.True(Shown("RevivePanel") && !Shown("FailPanel"));
         Run("frames 361");
         Assert.True(Shown("FailPanel") && !Shown("RevivePanel"));
+        Assert.Equal(0, scr_Game.i_score);
 
         Launch();
         Run("ads off");
@@ -155,7 +163,9 @@ public class JobTests
         Stage(0, 6);
         Stage(1, 8, 220);
         int won = scr_Perm.i_gems;
-        Run("tap GetGems");
+        Run("ads off", "tap GetGems");
+        Assert.Equal(won, scr_Perm.i_gems);
+        Run("ads on", "tap GetGems");
         Assert.Equal(won * 3, scr_Perm.i_gems);
         Assert.False(Shown("GetGems"));
     }
@@ -166,7 +176,9 @@ public class JobTests
         Launch();
         Run("tap Shop");
         Assert.True(Shown("ShopPanel") && !Shown("Game"));
-        Run("tap ShopRight");
+        Run("tap ShopLeft");
+        Assert.Equal("Fire", Text("SkinName"));
+        Run("tap ShopRight", "tap ShopRight");
         Assert.Equal("Star", Text("SkinName"));
         Assert.Equal("750", Find("ShopBuy").transform.GetChild(0).GetComponent<Text>().text);
         Run("tap ShopBuy");
@@ -228,6 +240,7 @@ public class JobTests
         Assert.False(scr_Perm.bl_setVibrate);
         Assert.False(Get<AudioSource>("Music").enabled);
         Assert.Equal("VoiceOff", Get<scr_Game>("GameManager").img_voice.sprite.name);
+        Assert.DoesNotContain("Haptic", Log("tap Start", "enter Player Stop#0", "enter Cup#0 Ball#0"));
     }
 
     [Fact]
@@ -258,7 +271,8 @@ public class JobTests
 
         Launch();
         MarReceive.Instance.channelName = "1008";
-        Run("frames 15", "tap Map", "frames 15", "tap Back", "frames 15");
+        Run("frames 15", "tap Map", "frames 30", "tap Back", "frames 15");
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.False(Shown("MoreGame"));
     }
 

@@ -14,11 +14,12 @@ using Xunit;
 static class Play
 {
     /// <summary>A first launch: statics as at process start, an empty data folder, the given level.</summary>
-    public static void Launch(int level = 0)
+    public static void Launch(int level = 0, Action before = null)
     {
         Fresh();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "beach-tests", Guid.NewGuid().ToString());
         scr_Perm.i_level = level;
+        before?.Invoke();
         Program.Start();
     }
 
@@ -68,6 +69,8 @@ static class Play
     public static GameObject Find(string name) => Commands.Find(name);
     public static T Get<T>(string name) => Find(name).GetComponent<T>();
     public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;
+    /// <summary>Active objects of that name.</summary>
+    public static int Count(string name) => Engine.Roots.Sum(r => r.GetComponentsInChildren<Transform>().Count(t => t.gameObject.activeInHierarchy && t.name.Replace("(Clone)", "") == name));
     public static bool Shown(string name) => Find(name) is GameObject g && g.activeInHierarchy;
 
     /// <summary>The first ball of a stage's group (6, 8, 10, 12 and 14 balls).</summary>
