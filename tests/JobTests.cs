@@ -59,7 +59,7 @@ public class JobTests
         Assert.Equal(1.25f, Find("Player").transform.localScale.x, 3);
         Assert.True(scr_Player.bl_move);
         Stage(1, 3);
-        Assert.True(scr_Game.bl_waitEnd || Shown("RevivePanel"));
+        Assert.True(Shown("RevivePanel"));
     }
 
     [Fact]
