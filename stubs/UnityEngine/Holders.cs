@@ -15,7 +15,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 60f;
-        public static float time => Engine.time;
     }
 
     public static class Debug
@@ -111,7 +110,6 @@ namespace UnityEngine
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Color color = Color.white;
         public void SetTexture(string name, Texture value) => textures[name] = value;
-        public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
     }
 
     public class MeshFilter : Component { public Mesh mesh; }
@@ -128,8 +126,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         MinMaxGradient color;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
         public MainModule main => new MainModule(this);
 
         /// <summary>A view whose writes go through to its system.</summary>

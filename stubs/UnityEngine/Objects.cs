@@ -135,7 +135,7 @@ namespace UnityEngine
         internal Vector3 localPos, localScl = Vector3.one;
         internal Quaternion localRot = Quaternion.identity;
 
-        public Transform parent { get => parentTr; set => SetParent(value); }
+        public Transform parent => parentTr;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();

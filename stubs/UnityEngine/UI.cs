@@ -60,7 +60,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name => Engine.sceneName;
-        public int buildIndex => Engine.sceneIndex;
     }
 
     public static class SceneManager
