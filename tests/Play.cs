@@ -37,17 +37,12 @@ static class Play
         .Where(f => !f.IsLiteral && !f.IsInitOnly)
         .ToDictionary(f => f, f => Copy(f.GetValue(null)));
 
-    static object Copy(object v) => v is IList list ? Activator.CreateInstance(v.GetType(), v is Array ? list.Count : list) : v;
+    static object Copy(object v) => v is Array a ? a.Clone() : v is IList ? Activator.CreateInstance(v.GetType(), v) : v;
 
     static void Fresh()
     {
         Engine.Reset();
-        foreach (var field in initial)
-        {
-            object v = Copy(field.Value);
-            if (v is Array a) ((Array)field.Value).CopyTo(a, 0);
-            field.Key.SetValue(null, v);
-        }
+        foreach (var field in initial) field.Key.SetValue(null, Copy(field.Value));
     }
 
     public static void Run(params string[] lines)
