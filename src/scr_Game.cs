@@ -743,6 +743,7 @@ public class scr_Game : MonoBehaviour {
 			{
                 if (SdkSystem.Instance.GetVideoFlag())
                 {
+					t = 0;
 					obj_Revive.SetActive(true);
 				}
                 else

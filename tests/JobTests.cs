@@ -138,7 +138,11 @@ public class JobTests
         Launch();
         Stage(0, 2);
         Assert.True(Shown("RevivePanel") && !Shown("FailPanel"));
-        Run("frames 361");
+        Run("frames 180", "tap Revive", "frames 60");
+        Stage(1, 3);
+        Run("frames 240");
+        Assert.True(Shown("RevivePanel"));
+        Run("frames 70");
         Assert.True(Shown("FailPanel") && !Shown("RevivePanel"));
         Assert.Equal(0, scr_Game.i_score);
 
