@@ -55,6 +55,8 @@ public static class Commands
     {
         GameObject g = Find(name);
         if (g == null) return;
+        Image image = g.GetComponent<Image>();
+        if (image != null && !image.raycastTarget) { Console.WriteLine(name + " takes no taps"); return; }
         g.GetComponent<IPointerDownHandler>()?.OnPointerDown(new PointerEventData());
         g.GetComponent<IPointerUpHandler>()?.OnPointerUp(new PointerEventData());
         Button b = g.GetComponent<Button>();
@@ -65,16 +67,30 @@ public static class Commands
     {
         GameObject ga = Find(a), gb = Find(b);
         if (ga == null || gb == null) return;
-        ga.SendMessage(message, gb.GetComponent<Collider>());
-        gb.SendMessage(message, ga.GetComponent<Collider>());
+        Collider ca = ga.GetComponent<Collider>(), cb = gb.GetComponent<Collider>();
+        if (ca == null || cb == null || !ca.enabled || !cb.enabled) { Console.WriteLine((ca == null || !ca.enabled ? a : b) + " has no enabled collider: no contact"); return; }
+        ga.SendMessage(message, cb);
+        gb.SendMessage(message, ca);
     }
 
     public static string Screen()
     {
         var sb = new StringBuilder();
         foreach (GameObject root in Engine.Roots)
-            if (root.activeSelf && root.GetComponent<Canvas>() != null) Print(root.transform, 0, sb);
+            if (root.GetComponent<scr_Player>() != null)
+                sb.AppendLine("Player at " + V(root.transform.position) + ", scale " + V(root.transform.localScale));
+        foreach (GameObject root in Engine.Roots) Canvases(root.transform, sb);
         return sb.ToString();
+    }
+
+    static string V(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);
+
+    /// <summary>Every active Canvas, a root one or one in the world such as a cup's label.</summary>
+    static void Canvases(Transform t, StringBuilder sb)
+    {
+        if (!t.gameObject.activeSelf) return;
+        if (t.GetComponent<Canvas>() != null) { Print(t, 0, sb); return; }
+        foreach (Transform c in t) Canvases(c, sb);
     }
 
     static void Print(Transform t, int depth, StringBuilder sb)

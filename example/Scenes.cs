@@ -252,7 +252,9 @@ public static class Scenes
 
         scr_Cup cup = Obj("Cup", stage.transform, typeof(BoxCollider)).AddComponent<scr_Cup>();
         cup.transform.localPosition = new Vector3(0, 25.5f, 0);
-        cup.txt_ballCount = UI("BallCount", cup.transform, typeof(Text), typeof(Outline)).GetComponent<Text>();
+        Transform label = UI("CupCanvas", cup.transform, typeof(Canvas)).transform;
+        label.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+        cup.txt_ballCount = UI("BallCount", label, typeof(Text), typeof(Outline)).GetComponent<Text>();
         cup.ps = new[] { Particles("Confetti1", cup.transform), Particles("Confetti2", cup.transform) };
         cup.psHell = Particles("Hell", cup.transform);
         cup.tr_L = Shape("WallL", cup.transform, game.mat_ground).transform;

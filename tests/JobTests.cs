@@ -1,4 +1,5 @@
 // One test a job (../shared/GUIDE.md), played through the example's scenes and commands.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -36,6 +37,7 @@ public class JobTests
         Transform player = Find("Player").transform;
         Assert.True(player.position.z > 10);
         Assert.Equal(scr_Player.rand, player.position.x, 3);
+        Assert.StartsWith($"Player at ({scr_Player.rand.ToString("0.##", CultureInfo.InvariantCulture)}, 1, ", Commands.Screen());
         Run("touch 0.25", "frames 1");
         Assert.Equal(-scr_Player.rand / 2, player.position.x, 3);
     }
@@ -44,14 +46,16 @@ public class JobTests
     public void AStageCountsTheBallsAndOpensTheBridge()
     {
         Launch();
-        Run("tap Start", "frames 10", "enter Cup#0 Ball#5", "enter Player Stop#0");
+        Run("tap Start", "frames 10", "enter Cup#0 Ball#5", "enter Player Stop#0", "tap Start");
         scr_Cup cup = scr_Game.scr_cup[0];
         Assert.True(cup.bl_check && !scr_Player.bl_move && !scr_Player.box.enabled && cup.i_ballCount == 0);
         Assert.Contains("Haptic MediumImpact", Log("enter Cup#0 Ball#0"));
         Run("enter Cup#0 Ball#1", "enter Cup#0 Ball#2", "exit Cup#0 Ball#2");
-        Assert.Equal("2/3", cup.txt_ballCount.text);
+        Assert.Contains("BallCount: 2/3", Commands.Screen());
         Assert.Equal(2, scr_Game.i_score);
-        Run("enter Cup#0 Ball#2", "frames 100");
+        Run("enter Cup#0 Ball#2", "frames 70", "enter Player Stop#0");
+        Assert.False(cup.bl_check);
+        Run("frames 30");
         Assert.Equal(1, scr_Game.stageNow);
         Assert.True(scr_LevelBar.img_levelS[0].transform.GetChild(0).gameObject.activeSelf);
         Assert.True(Shown("SizeText") && scr_Player.box.enabled);

@@ -98,7 +98,8 @@ namespace UnityEngine
         public float aspect => Screen.width / (float)Screen.height;
     }
 
-    public class Canvas : Behaviour { }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public class Canvas : Behaviour { public RenderMode renderMode; }
 
     public class Texture : Object { }
     public class Sprite : Object { }
