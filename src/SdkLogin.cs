@@ -17,7 +17,7 @@ public class SdkLogin : LoginListener
         {
             if (instance == null)
             {
-                instance = new SdkLogin();
+                instance = new GameObject("SdkLogin").AddComponent<SdkLogin>();
                 instance.Init();
                 return instance;
             }

@@ -266,6 +266,7 @@ public class JobTests
     public void AdsShowAndTheBackKeyQuits()
     {
         Launch();
+        Assert.Same(SdkLogin.Instance, SdkLogin.Instance);
         Assert.True(Shown("MoreGame"));
         Assert.Contains("MarReceive OpenMoreGame", Log("tap MoreGame"));
         Stage(0, 6);

@@ -14,7 +14,8 @@ namespace UnityEngine
 
         public virtual string name { get => objectName; set => objectName = value; }
 
-        static bool Gone(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        // As in the engine, a component made with new and added to no object equals null.
+        static bool Gone(Object o) => ReferenceEquals(o, null) || o.destroyed || o is Component c && c.go == null;
         public static implicit operator bool(Object o) => !Gone(o);
         public static bool operator ==(Object a, Object b) => Gone(a) || Gone(b) ? Gone(a) && Gone(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
