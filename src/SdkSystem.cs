@@ -86,6 +86,7 @@ public class SdkSystem : ADListener {
 
 		} else {
 			videoCall = null;
+			action (false);
 		}
 	}
 	public override void RewardVideo(string code)

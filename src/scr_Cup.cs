@@ -195,8 +195,17 @@ public class scr_Cup : MonoBehaviour {
             i_ballCount--;
             scr_Game.i_score--;
             txt_ballCount.text = i_ballCount.ToString() + "/" + i_ballNeed.ToString();
+            if (i_ballCount < i_ballNeed && red)
+            {
+                txt_ballCount.color = Color.HSVToRGB(0, 0.75f, 1f);
+                txt_ballCount.GetComponent<Outline>().effectColor = Color.HSVToRGB(0, 1f, 0.5f);
+            }
             if (bl_bonusLine)
             {
+                // A ball that leaves takes its gem back, as it does its count and score.
+                scr_Perm.i_gems -= 1;
+                txt_gemsOut.text = scr_Perm.i_gems.ToString();
+                txt_gems.text = scr_Perm.i_gems.ToString();
                 txt_ballCount.text = "完成";
             }
         }
