@@ -19,7 +19,7 @@ public class scr_BOOM : MonoBehaviour {
         v31 = v30;
         v31.x -= moveDist / 2f;
         v30.x += moveDist / 2f;
-        bl_hin = Random.Range(0, 2) == 1 ? true : false;
+        bl_hin = Random.Range(0, 2) == 1;
         // This replaces any inspector value for speed with a random value between 2 and 3.
         speed = Random.Range(2f, 3f);
 	}

@@ -8,7 +8,7 @@ public class scr_Canvas : MonoBehaviour {
 		CanvasScaler _scaler = gameObject.GetComponent<CanvasScaler>();
 		// Floors the aspect to one decimal and compares it with 0.5: 9:16 (0.5625) matches width,
 		// 3:4 (0.75) matches height.
-		if(Mathf.Floor(Camera.main.aspect*10)/10 <= Mathf.Floor((float)5.625)/10) //768/1320 =~ 
+		if(Mathf.Floor(Camera.main.aspect*10)/10 <= Mathf.Floor(5.625f)/10) //768/1320 =~ 
 			_scaler.matchWidthOrHeight = 0;
 		else
 			_scaler.matchWidthOrHeight = 1;

@@ -38,7 +38,7 @@ public class scr_Cup : MonoBehaviour {
     public void Init(int max)
     {
         i_ballMax = max;
-        i_ballNeed = (int)(i_ballMax / 2f);
+        i_ballNeed = i_ballMax / 2;
         txt_ballCount.text = i_ballCount.ToString() + "/" + i_ballNeed.ToString();
         if (bl_bonusLine)
         {

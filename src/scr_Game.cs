@@ -681,7 +681,7 @@ public class scr_Game : MonoBehaviour {
 
 		if ((scr_Perm.i_level + 1) % 5 == 0 && i == scr_Perm.i_stages - 1)
 		{
-			return scr_Perm.i_level != 0 ? true : false;
+			return scr_Perm.i_level != 0;
 		}
 		return false;
 	}

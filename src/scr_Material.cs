@@ -29,7 +29,7 @@ public class scr_Material : MonoBehaviour
                     f = 0;
                 }
 
-                c = Color.HSVToRGB((float)f / 360, .75f, 1);
+                c = Color.HSVToRGB(f / 360, .75f, 1);
                 mat_starplayer.color = c;
             }
             i = 0;
