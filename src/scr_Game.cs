@@ -418,8 +418,8 @@ public class scr_Game : MonoBehaviour {
 		tr.GetChild(0).localScale = new Vector3(30f * Mathf.Pow(1.125f, i), tr.GetChild(0).localScale.y, tr.GetChild(0).localScale.z);
 
 		scr_cup[i].transform.localPosition = new Vector3(scr_cup[i].transform.localPosition.x, scr_cup[i].transform.localPosition.y, tr.GetChild(0).localScale.z / 2f + 5f + 1f);
-		tr.GetChild(3).GetChild(0).localPosition = new Vector3(tr.GetChild(3).GetChild(0).transform.localPosition.x, tr.GetChild(3).GetChild(0).transform.localPosition.y, tr.GetChild(0).localScale.z / 2f + 10f + 0.5f);
-		tr.GetChild(2).localPosition = new Vector3(tr.GetChild(2).transform.localPosition.x, tr.GetChild(2).transform.localPosition.y, tr.GetChild(0).localScale.z / 2f - 5 + 0.5f);
+		tr.GetChild(3).GetChild(0).localPosition = new Vector3(tr.GetChild(3).GetChild(0).localPosition.x, tr.GetChild(3).GetChild(0).localPosition.y, tr.GetChild(0).localScale.z / 2f + 10f + 0.5f);
+		tr.GetChild(2).localPosition = new Vector3(tr.GetChild(2).localPosition.x, tr.GetChild(2).localPosition.y, tr.GetChild(0).localScale.z / 2f - 5 + 0.5f);
 
 		Vector3 v3_wave = tr.GetChild(0).localScale.x / 2f * Vector3.left;
 		scr_cup[i].tr_L.localPosition += v3_wave;
@@ -654,11 +654,11 @@ public class scr_Game : MonoBehaviour {
 			}
             else if (SpawnHouse() == 1|| SpawnHouse() == 2)
             {
-				tr_temp = Instantiate(pref_endHouse[Random.Range(0, pref_endHouse.Length)].transform).transform;
+				tr_temp = Instantiate(pref_endHouse[Random.Range(0, pref_endHouse.Length)].transform);
 			}
             else if (SpawnForest() != 0)
 			{
-				tr_temp = Instantiate(pref_endForest[Random.Range(0, pref_endForest.Length)].transform).transform;
+				tr_temp = Instantiate(pref_endForest[Random.Range(0, pref_endForest.Length)].transform);
 			}
 
 			if (i == 0)

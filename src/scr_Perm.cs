@@ -60,9 +60,7 @@ public class scr_Perm : MonoBehaviour
 
     public bool ShowReward()
     {
-        bool reward = false;
-
-        return reward;
+        return false;
     }
 
     public void ShownInterstitial()
@@ -362,10 +360,7 @@ public class scr_Perm : MonoBehaviour
 
     public static int CheckMesh()
     {
-        int i = 0;
-
-        i = i_level % 5;
-        return i;
+        return i_level % 5;
     }
 
     public static int difficulty = 0;

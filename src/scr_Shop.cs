@@ -185,13 +185,13 @@ public class scr_Shop : MonoBehaviour
             shopButton[i_selectedPage].transform.GetChild(1).gameObject.SetActive(false);
             shopButton[i_selectedPage].transform.GetChild(0).localPosition = new Vector3(0, shopButton[i_selectedPage].transform.GetChild(0).localPosition.y, 0);
             shopButton[i_selectedPage].transform.GetChild(0).GetComponent<Text>().color = Color.white;
-            shopButton[i_selectedPage].gameObject.GetComponent<Image>().sprite = spr_select;
+            shopButton[i_selectedPage].GetComponent<Image>().sprite = spr_select;
         }
 
         else
         {
             shopButton[i_selectedPage].transform.GetChild(0).GetComponent<Text>().text = cost.ToString();
-            shopButton[i_selectedPage].gameObject.GetComponent<Image>().sprite = spr_buy;
+            shopButton[i_selectedPage].GetComponent<Image>().sprite = spr_buy;
             if (scr_Perm.i_gems >= cost)
             {
                 shopButton[i_selectedPage].transform.GetChild(0).GetComponent<Text>().color = Color.white;

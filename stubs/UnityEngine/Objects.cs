@@ -36,7 +36,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject() : this("New Game Object") { }
 
