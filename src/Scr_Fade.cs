@@ -13,7 +13,7 @@ public class Scr_Fade : MonoBehaviour {
     static bool bl_aktiv = true;
     bool bl_forward;
 
-    static int s;
+    static int i_scene;
 	// Use this for initialization
 	void Start () {
         img = GetComponent<Image>();
@@ -26,7 +26,7 @@ public class Scr_Fade : MonoBehaviour {
     /// </summary>
     public static void SetScene(int scene)
     {
-        s = scene;
+        i_scene = scene;
         bl_aktiv = true;
     }
 	
@@ -40,7 +40,7 @@ public class Scr_Fade : MonoBehaviour {
             if(col.a >= 1)
             {
                 bl_forward = false;
-                SceneManager.LoadScene(s);
+                SceneManager.LoadScene(i_scene);
             }
         }
         else

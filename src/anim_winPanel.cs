@@ -8,14 +8,14 @@ public class anim_winPanel : MonoBehaviour {
 
 	private Color c;
 
-	private Image i;
+	private Image img;
 	// Use this for initialization
 	void OnEnable () {
-		i = GetComponent<Image>();
+		img = GetComponent<Image>();
 
 		c = Color.HSVToRGB(f/360, 0.5f, 1f);
 		c.a = 0.75f;
-		i.color = c;
+		img.color = c;
 
         // Needs LookAdvertising's Awake to have run, or Instance is null.
         LookAdvertising.Instance.OpenButton();
@@ -32,7 +32,7 @@ public class anim_winPanel : MonoBehaviour {
 
 			c = Color.HSVToRGB(f/360, 0.5f, 1f);
 			c.a = 0.75f;
-			i.color = c;
+			img.color = c;
 		}
 	}
 }

@@ -59,12 +59,12 @@ public class scr_BOOM : MonoBehaviour {
         ps.Play();
         Collider[] coll = Physics.OverlapSphere(tr.position, radius);
         obj_fire.SetActive(false);
-        foreach(Collider aa in coll)
+        foreach(Collider hit in coll)
         {
             // Skips objects on layer 0 (Default).
-            if (aa.gameObject.layer == 0)
+            if (hit.gameObject.layer == 0)
                 continue;
-            Rigidbody rig = aa.GetComponent<Rigidbody>();
+            Rigidbody rig = hit.GetComponent<Rigidbody>();
             if (rig != null)
                 rig.AddExplosionForce(stärke / 1000, tr.position, radius);
         }

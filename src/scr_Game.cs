@@ -197,10 +197,10 @@ public class scr_Game : MonoBehaviour {
 			fristGame = false;
 
 		}
-        // Sound starts enabled on first launch or when the stored "voice" value equals the field
-        // i, which is 1. The stored values are 1 for on and 0 for off, so any other stored value
+        // Sound starts enabled on first launch or when the stored "voice" value equals i_voiceOn,
+        // which is 1. The stored values are 1 for on and 0 for off, so any other stored value
         // starts muted. enableVoice is true when sound is off.
-        if (i == PlayerPrefs.GetInt("voice")||fristGame)
+        if (i_voiceOn == PlayerPrefs.GetInt("voice")||fristGame)
         {
 			enableVoice = false;
 			enabelsound();
@@ -686,7 +686,7 @@ public class scr_Game : MonoBehaviour {
 		return false;
 	}
 	public int Num = 2;
-	private int i = 1;
+	private int i_voiceOn = 1;
 	/// <summary>
 	/// Level bands for scenery: up to 29 gives none, 30–59 one house, 60–89 two houses, and above
 	/// 89 no houses but two forest pieces.

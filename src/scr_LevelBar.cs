@@ -14,19 +14,19 @@ public class scr_LevelBar : MonoBehaviour {
     {
         img_level = new Image[scr_Perm.i_stages];
 
-        float i_distance = 40, origin;
+        float fl_distance = 40, origin;
 
         // Even count: e.g. 4 stages give origin -80+20 = -60, so markers at -60, -20, 20, 60.
         if(scr_Perm.i_stages % 2 == 0)
         {
             var i_even = scr_Perm.i_stages / 2;
-            origin = -i_distance * i_even + i_distance / 2;
+            origin = -fl_distance * i_even + fl_distance / 2;
             for (int i_stage = 0; i_stage < scr_Perm.i_stages; i_stage++)
             {
                 var levelImg = Instantiate(pref_levelImg).transform;
                 img_level[i_stage] = levelImg.GetComponent<Image>();
                 levelImg.SetParent(transform, false);
-                levelImg.localPosition = new Vector3(origin + i_distance * i_stage, 0, 0);
+                levelImg.localPosition = new Vector3(origin + fl_distance * i_stage, 0, 0);
 
             }
         }
@@ -35,27 +35,27 @@ public class scr_LevelBar : MonoBehaviour {
             // Odd count: e.g. 3 stages give origin -40, so markers at -40, 0, 40 with the middle
             // one at zero.
             var i_even = scr_Perm.i_stages / 2;
-            var origin_ = -i_distance * i_even;
+            var origin_ = -fl_distance * i_even;
 
             for (int i_stage = 0; i_stage < scr_Perm.i_stages; i_stage++)
             {
                 var levelImg = Instantiate(pref_levelImg).transform;
                 img_level[i_stage] = levelImg.GetComponent<Image>();
                 levelImg.SetParent(transform, false);
-                levelImg.localPosition = new Vector3(origin_ + i_distance * i_stage, 0, 0);
+                levelImg.localPosition = new Vector3(origin_ + fl_distance * i_stage, 0, 0);
             }
         }
         img_last.transform.SetParent(transform, false);
         // Last marker sits half a gap past the final stage plus half its own width so the edges do
         // not overlap; needs at least one stage.
-        var i_lastX = img_level[img_level.Length - 1].transform.localPosition.x + i_distance/2 + img_last.GetComponent<RectTransform>().sizeDelta.x / 2;
-        img_last.transform.localPosition = new Vector3(i_lastX, 0, 0);
+        var fl_lastX = img_level[img_level.Length - 1].transform.localPosition.x + fl_distance/2 + img_last.GetComponent<RectTransform>().sizeDelta.x / 2;
+        img_last.transform.localPosition = new Vector3(fl_lastX, 0, 0);
 
 
         img_first.transform.SetParent(transform, false);
         // First marker mirrors the last one on the left side.
-        var i_firstX = img_level[0].transform.localPosition.x - i_distance / 2 - img_first.GetComponent<RectTransform>().sizeDelta.x / 2;
-        img_first.transform.localPosition = new Vector3(i_firstX, 0, 0);
+        var fl_firstX = img_level[0].transform.localPosition.x - fl_distance / 2 - img_first.GetComponent<RectTransform>().sizeDelta.x / 2;
+        img_first.transform.localPosition = new Vector3(fl_firstX, 0, 0);
 
 
         // Static copy so ChangeStageColor can reach the markers without an instance.

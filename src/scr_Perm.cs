@@ -262,27 +262,27 @@ public class scr_Perm : MonoBehaviour
 
     public void SetHouseMaterial(int i)
     {
-        Texture[] _m = new Texture[0];
+        Texture[] textures = new Texture[0];
 
         switch (i)
         {
             case 0:
-                _m = txt_red;
+                textures = txt_red;
                 break;
             case 1:
-                _m = txt_orange;
+                textures = txt_orange;
                 break;
             case 2:
-                _m = txt_yellow;
+                textures = txt_yellow;
                 break;
             case 3:
-                _m = txt_lila;
+                textures = txt_lila;
                 break;
         }
 
-        mat_haus1.SetTexture("_MainTex", _m[0]);
-        mat_haus2.SetTexture("_MainTex", _m[1]);
-        mat_haus3.SetTexture("_MainTex", _m[2]);
+        mat_haus1.SetTexture("_MainTex", textures[0]);
+        mat_haus2.SetTexture("_MainTex", textures[1]);
+        mat_haus3.SetTexture("_MainTex", textures[2]);
     }
 
     public void SetBaumMaterial(int i)

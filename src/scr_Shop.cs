@@ -31,18 +31,18 @@ public class scr_Shop : MonoBehaviour
 
     void Start()
     {
-        bool dc = false;
+        bool hasDefaultSkin = false;
 
         foreach (int i in skins)
         {
             if (i == 0)
             {
-                dc = true;
+                hasDefaultSkin = true;
                 break;
             }
         }
 
-        if (dc == false)
+        if (hasDefaultSkin == false)
             skins.Add(0);
 
         BuildShop();
